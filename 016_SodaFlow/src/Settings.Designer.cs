@@ -1,0 +1,37 @@
+using System;
+using System.CodeDom.Compiler;
+
+namespace SodaFlow
+{
+    public class Settings : System.Configuration.ApplicationSettingsBase
+    {
+        private static Settings defaultInstance;
+        public static Settings DefaultInstance
+        {
+            get
+            {
+                if (defaultInstance == null)
+                {
+                    System.Threading.Monitor.Enter(Settings.syncObject);
+                    if (defaultInstance == null)
+                    {
+                        try
+                        {
+                            defaultInstance = new Settings();
+                        }
+                        finally
+                        {
+                            System.Threading.Monitor.Exit(Settings.syncObject);
+                        }
+                    }
+                }
+                return defaultInstance;
+            }
+        }
+        public Settings()
+        {
+        }
+
+        private static Object syncObject = new Object();
+    }
+}
