@@ -78,6 +78,9 @@ namespace System.Workflow.Runtime
         {
             lock (_services)
                 _services.Add(service);
+            ExternalDataExchangeService exchange = service as ExternalDataExchangeService;
+            if (exchange != null)
+                exchange.Attach(this);
         }
 
         /// <summary>A service added here, or one added to an ExternalDataExchangeService here.</summary>
@@ -85,7 +88,8 @@ namespace System.Workflow.Runtime
         {
             lock (_services)
             {
-                return _services.FirstOrDefault(serviceType.IsInstanceOfType);
+                return _services.FirstOrDefault(serviceType.IsInstanceOfType)
+                    ?? _services.OfType<ExternalDataExchangeService>().SelectMany(s => s.Services).FirstOrDefault(serviceType.IsInstanceOfType);
             }
         }
 
@@ -159,6 +163,9 @@ namespace System.Workflow.Runtime
     public sealed class WorkflowInstance
     {
         private readonly Queue<Action> _work = new Queue<Action>();
+        // Events in the order they arrived, each until an activity waits for it.
+        private readonly List<Tuple<Type, string, ExternalDataEventArgs>> _events = new List<Tuple<Type, string, ExternalDataEventArgs>>();
+        private readonly List<HandleExternalEventActivity> _listeners = new List<HandleExternalEventActivity>();
         private bool _draining;
         private bool _suspended;
         private bool _closed;
@@ -203,18 +210,55 @@ namespace System.Workflow.Runtime
                 Action item;
                 lock (_work)
                 {
-                    if (_work.Count == 0 || _suspended || _closed)
-                    {
-                        _draining = false;
+                    item = _suspended || _closed ? null : _work.Count > 0 ? _work.Dequeue() : TakeEvent();
+                    _draining = item != null;
+                    if (item == null)
                         break;
-                    }
-                    _draining = true;
-                    item = _work.Dequeue();
                 }
                 item();
             }
             if (!_suspended && !_closed)
                 WorkflowRuntime.OnIdled(this);
+        }
+
+        /// <summary>Queues an event of a service; it waits until the instance is not busy and an activity waits for it.</summary>
+        internal void Deliver(Type contract, string eventName, ExternalDataEventArgs e)
+        {
+            lock (_work)
+                _events.Add(Tuple.Create(contract, eventName, e));
+            Post(() => { });
+        }
+
+        internal void Listen(HandleExternalEventActivity activity)
+        {
+            lock (_work)
+                _listeners.Add(activity);
+        }
+
+        internal void StopListening(HandleExternalEventActivity activity)
+        {
+            lock (_work)
+                _listeners.Remove(activity);
+        }
+
+        /// <summary>The oldest event that an activity waits for, handed to that activity.</summary>
+        private Action TakeEvent()
+        {
+            foreach (Tuple<Type, string, ExternalDataEventArgs> e in _events)
+            {
+                HandleExternalEventActivity listener = _listeners.FirstOrDefault(l => l.InterfaceType == e.Item1 && l.EventName == e.Item2);
+                if (listener != null)
+                {
+                    _events.Remove(e);
+                    _listeners.Remove(listener);
+                    return () => Invoke(listener, () =>
+                    {
+                        listener.Receive(e.Item3);
+                        Close(listener);
+                    });
+                }
+            }
+            return null;
         }
 
         /// <summary>Starts a run of the activity; onClosed follows once it closes without a fault.</summary>

@@ -1,0 +1,25 @@
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Job 13: the soda machine's state machine, run by its console.</summary>
+    public class SodaMachineTests
+    {
+        [Fact]
+        public void CoinsAddUpToReadyThenASelectionCompletes()
+        {
+            string output = Programs.Run("SodaFlow.exe", "", 30, "0.25", "0.50", "nickel", "0.25", "0.25", "cola");
+            Assert.Contains("Total: 0.25\nTotal: 0.75\n'nickel' is not a coin value.\nTotal: 1.00\n"
+                + "Ready to dispense, total: 1.25. Make a selection.\nWorkflow instance completed.\n", output);
+            // Reaching the price leaves the state without another UpdateTotal call.
+            Assert.DoesNotContain("Total: 1.25", output);
+        }
+
+        [Fact]
+        public void OverpayingMovesOnWithTheWholeTotal()
+        {
+            string output = Programs.Run("SodaFlow.exe", "", 30, "1.00", "0.50", "cola");
+            Assert.Contains("Total: 1.00\nReady to dispense, total: 1.50. Make a selection.\nWorkflow instance completed.\n", output);
+        }
+    }
+}
