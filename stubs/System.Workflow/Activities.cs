@@ -115,3 +115,47 @@ namespace System.Workflow.Activities
         }
     }
 }
+
+namespace System.Workflow.Activities
+{
+    /// <summary>
+    /// Starts each child whose attached WhenCondition is true, the children running together.
+    /// Each time one closes, a true UntilCondition cancels the running children and closes the
+    /// group; otherwise the children not running whose WhenCondition is true start again.
+    /// </summary>
+    public class ConditionedActivityGroup : CompositeActivity
+    {
+        public static DependencyProperty WhenConditionProperty = DependencyProperty.Register("WhenCondition", typeof(ActivityCondition), typeof(ConditionedActivityGroup));
+
+        public ActivityCondition UntilCondition { get; set; }
+
+        protected internal override ActivityExecutionStatus Execute(ActivityExecutionContext executionContext)
+        {
+            return StartReady() ? ActivityExecutionStatus.Executing : ActivityExecutionStatus.Closed;
+        }
+
+        /// <summary>Starts the children whose WhenCondition is true; tells whether any child runs.</summary>
+        private bool StartReady()
+        {
+            foreach (Activity child in Body.Where(c => c.ExecutionStatus != ActivityExecutionStatus.Executing))
+            {
+                ActivityCondition when = (ActivityCondition)child.GetValue(WhenConditionProperty);
+                if (when != null && when.Evaluate(child, null))
+                    Instance.Schedule(child, ChildClosed);
+            }
+            return Body.Any(c => c.ExecutionStatus == ActivityExecutionStatus.Executing);
+        }
+
+        private void ChildClosed(Activity child)
+        {
+            if (UntilCondition != null && UntilCondition.Evaluate(this, null))
+            {
+                foreach (Activity running in Body)
+                    Instance.Cancel(running);
+                Instance.Close(this);
+            }
+            else if (!StartReady())
+                Instance.Close(this);
+        }
+    }
+}
