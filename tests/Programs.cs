@@ -36,6 +36,7 @@ namespace Tests
                 Task<string> errors = process.StandardError.ReadToEndAsync();
                 foreach (string line in input)
                     process.StandardInput.WriteLine(line);
+                process.StandardInput.Close();
                 if (!process.WaitForExit(seconds * 1000))
                 {
                     process.Kill();

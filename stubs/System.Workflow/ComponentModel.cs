@@ -258,7 +258,7 @@ namespace System.Workflow.ComponentModel
             return ActivityExecutionStatus.Closed;
         }
 
-        /// <summary>Called when a run of this activity is cancelled, to drop what it waits for.</summary>
+        /// <summary>Called when a run of this activity is cancelled or faults, to drop what it holds.</summary>
         internal virtual void OnCanceled()
         {
         }
@@ -328,7 +328,7 @@ namespace System.Workflow.ComponentModel
 
         protected internal override ActivityExecutionStatus Execute(ActivityExecutionContext executionContext)
         {
-            return Instance.RunInSequence(this, Body, 0);
+            return Instance.RunInSequence(Body, 0, () => Instance.Close(this));
         }
 
         internal override Activity Find(string name)

@@ -308,15 +308,15 @@ namespace System.Workflow.Runtime
                 Invoke(activity.Parent ?? activity, () => onClosed(activity));
         }
 
-        /// <summary>Runs the activities one after another, then closes the owner.</summary>
-        internal ActivityExecutionStatus RunInSequence(Activity owner, IList<Activity> activities, int index)
+        /// <summary>Runs the activities one after another, then calls done; Closed when there are none.</summary>
+        internal ActivityExecutionStatus RunInSequence(IList<Activity> activities, int index, Action done)
         {
             if (index >= activities.Count)
                 return ActivityExecutionStatus.Closed;
             Schedule(activities[index], closed =>
             {
-                if (RunInSequence(owner, activities, index + 1) == ActivityExecutionStatus.Closed)
-                    Close(owner);
+                if (RunInSequence(activities, index + 1, done) == ActivityExecutionStatus.Closed)
+                    done();
             });
             return ActivityExecutionStatus.Executing;
         }
@@ -336,6 +336,7 @@ namespace System.Workflow.Runtime
                     Cancel(child);
             activity.ExecutionStatus = ActivityExecutionStatus.Faulting;
             activity.OnClosedCallback = null;
+            activity.OnCanceled();
             CompositeActivity parent = activity.Parent;
             if (parent == null)
             {

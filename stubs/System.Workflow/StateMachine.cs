@@ -30,7 +30,7 @@ namespace System.Workflow.Activities
             Instance.Schedule(body[0], first =>
             {
                 ((StateActivity)Parent).OnEventArrived(this);
-                if (Instance.RunInSequence(this, body, 1) == ActivityExecutionStatus.Closed)
+                if (Instance.RunInSequence(body, 1, () => Instance.Close(this)) == ActivityExecutionStatus.Closed)
                     Instance.Close(this);
             });
             return ActivityExecutionStatus.Executing;
