@@ -30,7 +30,12 @@ namespace Tests
         /// <summary>Runs the program to its end, typing the input lines, and returns what it printed.</summary>
         public static string Run(string exe, string arguments = "", int seconds = 60, params string[] input)
         {
-            using (Process process = Start(exe, arguments))
+            return RunIn(null, exe, arguments, seconds, input);
+        }
+
+        public static string RunIn(string workingFolder, string exe, string arguments = "", int seconds = 60, params string[] input)
+        {
+            using (Process process = Start(exe, arguments, workingFolder))
             {
                 Task<string> output = process.StandardOutput.ReadToEndAsync();
                 Task<string> errors = process.StandardError.ReadToEndAsync();

@@ -2,6 +2,8 @@ using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.ComponentModel.Serialization;
 
+// Workflow markup names this library's activities in its own XML namespace.
+[assembly: XmlnsDefinition("urn:XmlnsDefLib", "XmlnsDefLib")]
 
 namespace XmlnsDefLib
 {

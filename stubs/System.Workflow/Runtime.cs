@@ -115,6 +115,11 @@ namespace System.Workflow.Runtime
             return Add(root);
         }
 
+        public WorkflowInstance CreateWorkflow(XmlReader workflowDefinitionReader)
+        {
+            return Add((Activity)System.Workflow.ComponentModel.Serialization.WorkflowMarkupSerializer.Load(workflowDefinitionReader));
+        }
+
         public WorkflowInstance GetWorkflow(Guid instanceId)
         {
             lock (_instances)
