@@ -1,0 +1,1 @@
+<%@ WebService Class="GeneratorFlow.Workflow1_WebService" %>
