@@ -205,7 +205,7 @@ namespace System.Workflow.Runtime
                     return;
                 _draining = true;
             }
-            ThreadPool.QueueUserWorkItem(state => Drain());
+            new Thread(Drain) { IsBackground = true }.Start();
         }
 
         internal void Drain()
