@@ -9,15 +9,15 @@ using BankingService;
 namespace BankingFlow
 {
     /// <summary>
-    /// Calls IATMController.Initialize.
+    /// Calls one method of IATMController, fixed in the constructor, so InterfaceType and
+    /// MethodName can't be set on the derived activities.
     /// </summary>
-    [ToolboxItem(typeof(ActivityToolboxItem))]
-    public class Initialize : CallExternalMethodActivity
+    public abstract class ATMControllerCall : CallExternalMethodActivity
     {
-        public Initialize()
+        protected ATMControllerCall(string methodName)
         {
             base.InterfaceType = typeof(IATMController);
-            base.MethodName = "Initialize";
+            base.MethodName = methodName;
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -34,6 +34,17 @@ namespace BankingFlow
         {
             get { return base.MethodName; }
             set { throw new InvalidOperationException("Cannot set MethodName on a derived CallExternalMethodActivity."); }
+        }
+    }
+
+    /// <summary>
+    /// Calls IATMController.Initialize.
+    /// </summary>
+    [ToolboxItem(typeof(ActivityToolboxItem))]
+    public class Initialize : ATMControllerCall
+    {
+        public Initialize() : base("Initialize")
+        {
         }
     }
 
@@ -41,28 +52,10 @@ namespace BankingFlow
     /// Calls IATMController.Succeeded.
     /// </summary>
     [ToolboxItem(typeof(ActivityToolboxItem))]
-    public class Succeeded : CallExternalMethodActivity
+    public class Succeeded : ATMControllerCall
     {
-        public Succeeded()
+        public Succeeded() : base("Succeeded")
         {
-            base.InterfaceType = typeof(IATMController);
-            base.MethodName = "Succeeded";
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override Type InterfaceType
-        {
-            get { return base.InterfaceType; }
-            set { throw new InvalidOperationException("Cannot set InterfaceType on a derived CallExternalMethodActivity."); }
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override string MethodName
-        {
-            get { return base.MethodName; }
-            set { throw new InvalidOperationException("Cannot set MethodName on a derived CallExternalMethodActivity."); }
         }
     }
 
@@ -70,12 +63,10 @@ namespace BankingFlow
     /// Calls IATMController.Failed, passing the bound error as its "error" argument.
     /// </summary>
     [ToolboxItem(typeof(ActivityToolboxItem))]
-    public class Failed : CallExternalMethodActivity
+    public class Failed : ATMControllerCall
     {
-        public Failed()
+        public Failed() : base("Failed")
         {
-            base.InterfaceType = typeof(IATMController);
-            base.MethodName = "Failed";
         }
 
         public static DependencyProperty errorProperty = DependencyProperty.Register("error", typeof(string), typeof(Failed));
@@ -84,22 +75,6 @@ namespace BankingFlow
         {
             get { return (string)GetValue(errorProperty); }
             set { SetValue(errorProperty, value); }
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override Type InterfaceType
-        {
-            get { return base.InterfaceType; }
-            set { throw new InvalidOperationException("Cannot set InterfaceType on a derived CallExternalMethodActivity."); }
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override string MethodName
-        {
-            get { return base.MethodName; }
-            set { throw new InvalidOperationException("Cannot set MethodName on a derived CallExternalMethodActivity."); }
         }
 
         protected override void OnMethodInvoking(EventArgs e)
@@ -112,12 +87,10 @@ namespace BankingFlow
     /// Calls IATMController.UpdatePINDisplay, passing the bound pinValue as its "pinValue" argument.
     /// </summary>
     [ToolboxItem(typeof(ActivityToolboxItem))]
-    public class UpdatePINDisplay : CallExternalMethodActivity
+    public class UpdatePINDisplay : ATMControllerCall
     {
-        public UpdatePINDisplay()
+        public UpdatePINDisplay() : base("UpdatePINDisplay")
         {
-            base.InterfaceType = typeof(IATMController);
-            base.MethodName = "UpdatePINDisplay";
         }
 
         public static DependencyProperty pinValueProperty = DependencyProperty.Register("pinValue", typeof(string), typeof(UpdatePINDisplay));
@@ -126,22 +99,6 @@ namespace BankingFlow
         {
             get { return (string)GetValue(pinValueProperty); }
             set { SetValue(pinValueProperty, value); }
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override Type InterfaceType
-        {
-            get { return base.InterfaceType; }
-            set { throw new InvalidOperationException("Cannot set InterfaceType on a derived CallExternalMethodActivity."); }
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override string MethodName
-        {
-            get { return base.MethodName; }
-            set { throw new InvalidOperationException("Cannot set MethodName on a derived CallExternalMethodActivity."); }
         }
 
         protected override void OnMethodInvoking(EventArgs e)
@@ -154,12 +111,10 @@ namespace BankingFlow
     /// Calls IATMController.UpdateMoneyDisplay, passing the bound moneyValue as its "moneyValue" argument.
     /// </summary>
     [ToolboxItem(typeof(ActivityToolboxItem))]
-    public class UpdateMoneyDisplay : CallExternalMethodActivity
+    public class UpdateMoneyDisplay : ATMControllerCall
     {
-        public UpdateMoneyDisplay()
+        public UpdateMoneyDisplay() : base("UpdateMoneyDisplay")
         {
-            base.InterfaceType = typeof(IATMController);
-            base.MethodName = "UpdateMoneyDisplay";
         }
 
         public static DependencyProperty moneyValueProperty = DependencyProperty.Register("moneyValue", typeof(decimal), typeof(UpdateMoneyDisplay));
@@ -168,22 +123,6 @@ namespace BankingFlow
         {
             get { return (decimal)GetValue(moneyValueProperty); }
             set { SetValue(moneyValueProperty, value); }
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override Type InterfaceType
-        {
-            get { return base.InterfaceType; }
-            set { throw new InvalidOperationException("Cannot set InterfaceType on a derived CallExternalMethodActivity."); }
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override string MethodName
-        {
-            get { return base.MethodName; }
-            set { throw new InvalidOperationException("Cannot set MethodName on a derived CallExternalMethodActivity."); }
         }
 
         protected override void OnMethodInvoking(EventArgs e)
@@ -196,12 +135,10 @@ namespace BankingFlow
     /// Calls IATMController.UpdateBalance, passing the bound balance as its "balance" argument.
     /// </summary>
     [ToolboxItem(typeof(ActivityToolboxItem))]
-    public class UpdateBalance : CallExternalMethodActivity
+    public class UpdateBalance : ATMControllerCall
     {
-        public UpdateBalance()
+        public UpdateBalance() : base("UpdateBalance")
         {
-            base.InterfaceType = typeof(IATMController);
-            base.MethodName = "UpdateBalance";
         }
 
         public static DependencyProperty balanceProperty = DependencyProperty.Register("balance", typeof(decimal), typeof(UpdateBalance));
@@ -210,22 +147,6 @@ namespace BankingFlow
         {
             get { return (decimal)GetValue(balanceProperty); }
             set { SetValue(balanceProperty, value); }
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override Type InterfaceType
-        {
-            get { return base.InterfaceType; }
-            set { throw new InvalidOperationException("Cannot set InterfaceType on a derived CallExternalMethodActivity."); }
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override string MethodName
-        {
-            get { return base.MethodName; }
-            set { throw new InvalidOperationException("Cannot set MethodName on a derived CallExternalMethodActivity."); }
         }
 
         protected override void OnMethodInvoking(EventArgs e)
@@ -238,28 +159,10 @@ namespace BankingFlow
     /// Calls IATMController.InitiateDeposit.
     /// </summary>
     [ToolboxItem(typeof(ActivityToolboxItem))]
-    public class InitiateDeposit : CallExternalMethodActivity
+    public class InitiateDeposit : ATMControllerCall
     {
-        public InitiateDeposit()
+        public InitiateDeposit() : base("InitiateDeposit")
         {
-            base.InterfaceType = typeof(IATMController);
-            base.MethodName = "InitiateDeposit";
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override Type InterfaceType
-        {
-            get { return base.InterfaceType; }
-            set { throw new InvalidOperationException("Cannot set InterfaceType on a derived CallExternalMethodActivity."); }
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override string MethodName
-        {
-            get { return base.MethodName; }
-            set { throw new InvalidOperationException("Cannot set MethodName on a derived CallExternalMethodActivity."); }
         }
     }
 
@@ -267,28 +170,10 @@ namespace BankingFlow
     /// Calls IATMController.InitiateWithdrawal.
     /// </summary>
     [ToolboxItem(typeof(ActivityToolboxItem))]
-    public class InitiateWithdrawal : CallExternalMethodActivity
+    public class InitiateWithdrawal : ATMControllerCall
     {
-        public InitiateWithdrawal()
+        public InitiateWithdrawal() : base("InitiateWithdrawal")
         {
-            base.InterfaceType = typeof(IATMController);
-            base.MethodName = "InitiateWithdrawal";
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override Type InterfaceType
-        {
-            get { return base.InterfaceType; }
-            set { throw new InvalidOperationException("Cannot set InterfaceType on a derived CallExternalMethodActivity."); }
-        }
-
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [Browsable(false)]
-        public override string MethodName
-        {
-            get { return base.MethodName; }
-            set { throw new InvalidOperationException("Cannot set MethodName on a derived CallExternalMethodActivity."); }
         }
     }
 

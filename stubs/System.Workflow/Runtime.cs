@@ -188,7 +188,7 @@ namespace System.Workflow.Runtime
         public WorkflowRuntime WorkflowRuntime { get; }
         internal Activity Root { get; }
 
-        /// <summary>Set to run the work on the caller's thread, through Drain, instead of the pool.</summary>
+        /// <summary>Set to run the work on the caller's thread, through Drain, instead of a thread of its own.</summary>
         internal bool RunsInline { get; set; }
 
         public void Start()
