@@ -4,6 +4,10 @@ using System.IO;
 using System.Text;
 using System.Threading.Tasks;
 
+// Tests run one at a time: they start programs against services that all share, and one
+// run of them in parallel under Mono ended with the test run aborted.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>Runs a program of the project with Mono, as its README starts it.</summary>
