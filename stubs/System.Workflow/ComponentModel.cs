@@ -12,20 +12,18 @@ namespace System.Workflow.ComponentModel
 {
     public sealed class DependencyProperty
     {
-        private DependencyProperty(string name, Type propertyType, Type ownerType)
+        private DependencyProperty(string name, Type propertyType)
         {
             Name = name;
             PropertyType = propertyType;
-            OwnerType = ownerType;
         }
 
         public string Name { get; }
         public Type PropertyType { get; }
-        public Type OwnerType { get; }
 
         public static DependencyProperty Register(string name, Type propertyType, Type ownerType)
         {
-            return new DependencyProperty(name, propertyType, ownerType);
+            return new DependencyProperty(name, propertyType);
         }
 
         internal object DefaultValue
@@ -214,12 +212,9 @@ namespace System.Workflow.ComponentModel
     /// <summary>Handed to Activity.Execute; the engine keeps the state of the run.</summary>
     public sealed class ActivityExecutionContext
     {
-        internal ActivityExecutionContext(Activity activity)
+        internal ActivityExecutionContext()
         {
-            Activity = activity;
         }
-
-        public Activity Activity { get; }
     }
 
     public class Activity : DependencyObject
@@ -231,15 +226,6 @@ namespace System.Workflow.ComponentModel
         internal int RunNumber;
         internal long StartedAt;
         internal long CompletedAt;
-
-        public Activity()
-        {
-        }
-
-        public Activity(string name)
-        {
-            Name = name;
-        }
 
         public string Name { get; set; }
         public CompositeActivity Parent { get; internal set; }
@@ -311,11 +297,6 @@ namespace System.Workflow.ComponentModel
         public CompositeActivity()
         {
             Activities = new ActivityCollection(this);
-        }
-
-        public CompositeActivity(string name) : this()
-        {
-            Name = name;
         }
 
         public ActivityCollection Activities { get; }

@@ -280,7 +280,7 @@ namespace System.Workflow.Runtime
                     return;
                 Invoke(activity, () =>
                 {
-                    if (activity.Execute(new ActivityExecutionContext(activity)) == ActivityExecutionStatus.Closed)
+                    if (activity.Execute(new ActivityExecutionContext()) == ActivityExecutionStatus.Closed)
                         Close(activity);
                 });
             });
