@@ -72,7 +72,7 @@ namespace System.Workflow.ComponentModel
     /// </summary>
     public sealed class ActivityBind
     {
-        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
         public string Name { get; set; }
         public string Path { get; set; }
@@ -114,18 +114,20 @@ namespace System.Workflow.ComponentModel
             return property != null ? property.GetValue(target) : FindField(target.GetType(), member).GetValue(target);
         }
 
-        private static PropertyInfo FindProperty(Type type, string name)
+        /// <summary>The property of that name on the type or its bases, private ones included; null if none.</summary>
+        internal static PropertyInfo FindProperty(Type type, string name)
         {
             for (; type != null; type = type.BaseType)
             {
-                PropertyInfo property = type.GetProperty(name, Members | BindingFlags.DeclaredOnly);
+                PropertyInfo property = type.GetProperties(Members | BindingFlags.DeclaredOnly).FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0);
                 if (property != null)
                     return property;
             }
             return null;
         }
 
-        private static FieldInfo FindField(Type type, string name)
+        /// <summary>The field of that name on the type or its bases, private ones included.</summary>
+        internal static FieldInfo FindField(Type type, string name)
         {
             for (Type t = type; t != null; t = t.BaseType)
             {

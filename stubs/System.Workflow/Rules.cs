@@ -192,7 +192,7 @@ namespace System.Workflow.Activities.Rules
                 CodeFieldReferenceExpression field = (CodeFieldReferenceExpression)expression;
                 object target = Evaluate(field.TargetObject);
                 Type type = target as Type ?? target.GetType();
-                return Field(type, field.FieldName).GetValue(target is Type ? null : target);
+                return ActivityBind.FindField(type, field.FieldName).GetValue(target is Type ? null : target);
             }
             if (expression is CodePropertyReferenceExpression)
             {
@@ -234,7 +234,7 @@ namespace System.Workflow.Activities.Rules
             {
                 CodeFieldReferenceExpression field = (CodeFieldReferenceExpression)assign.Left;
                 object target = Evaluate(field.TargetObject);
-                FieldInfo info = Field(target.GetType(), field.FieldName);
+                FieldInfo info = ActivityBind.FindField(target.GetType(), field.FieldName);
                 info.SetValue(target, Convert(value, info.FieldType));
             }
             else
@@ -363,20 +363,9 @@ namespace System.Workflow.Activities.Rules
             return value == null || type.IsInstanceOfType(value) ? value : System.Convert.ChangeType(value, type);
         }
 
-        private static FieldInfo Field(Type type, string name)
-        {
-            for (Type t = type; t != null; t = t.BaseType)
-            {
-                FieldInfo field = t.GetField(name, Members | BindingFlags.DeclaredOnly);
-                if (field != null)
-                    return field;
-            }
-            throw new MissingFieldException(type.FullName, name);
-        }
-
         private static PropertyInfo Property(Type type, string name)
         {
-            PropertyInfo property = type.GetProperties(Members).FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0);
+            PropertyInfo property = ActivityBind.FindProperty(type, name);
             if (property == null)
                 throw new MissingMemberException(type.FullName, name);
             return property;
