@@ -102,7 +102,7 @@ namespace System.Workflow.ComponentModel
         private Activity Target(Activity context)
         {
             Activity root = context.Root;
-            Activity target = root.Name == Name ? root : root.Find(Name);
+            Activity target = root.Find(Name);
             if (target == null)
                 throw new InvalidOperationException(string.Format("The bind names the activity '{0}', which the workflow does not hold.", Name));
             return target;
@@ -267,9 +267,15 @@ namespace System.Workflow.ComponentModel
             get { return Root.WorkflowInstance; }
         }
 
-        internal virtual Activity Find(string name)
+        /// <summary>This activity or the first activity below it that matches, else null.</summary>
+        internal virtual Activity Find(Predicate<Activity> match)
         {
-            return Name == name ? this : null;
+            return match(this) ? this : null;
+        }
+
+        internal Activity Find(string name)
+        {
+            return Find(activity => activity.Name == name);
         }
 
         internal override Activity BindContext
@@ -314,13 +320,13 @@ namespace System.Workflow.ComponentModel
             return Instance.RunInSequence(Body, 0, () => Instance.Close(this));
         }
 
-        internal override Activity Find(string name)
+        internal override Activity Find(Predicate<Activity> match)
         {
-            if (Name == name)
+            if (match(this))
                 return this;
             foreach (Activity child in Activities)
             {
-                Activity found = child.Find(name);
+                Activity found = child.Find(match);
                 if (found != null)
                     return found;
             }

@@ -1,7 +1,5 @@
 // Stand-in for the workflow engine (see ComponentModel.cs). This file: the workflow web service
 // and its activities, of System.Workflow.Activities.
-using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using System.Workflow.ComponentModel;
 using System.Workflow.Runtime;
@@ -37,8 +35,8 @@ namespace System.Workflow.Activities
             Runtime.WorkflowTerminated += onTerminated;
             try
             {
-                WebServiceInputActivity input = Inputs(instance.Root)
-                    .First(a => a.InterfaceType == interfaceType && a.MethodName == methodName && a.IsActivating);
+                WebServiceInputActivity input = (WebServiceInputActivity)instance.Root.Find(a =>
+                    a is WebServiceInputActivity i && i.InterfaceType == interfaceType && i.MethodName == methodName && i.IsActivating);
                 input.Request = parameters;
                 instance.RunsInline = true;
                 instance.Start();
@@ -55,14 +53,6 @@ namespace System.Workflow.Activities
             {
                 Runtime.WorkflowTerminated -= onTerminated;
             }
-        }
-
-        private static IEnumerable<WebServiceInputActivity> Inputs(Activity activity)
-        {
-            CompositeActivity composite = activity as CompositeActivity;
-            IEnumerable<WebServiceInputActivity> inputs = composite == null ? Enumerable.Empty<WebServiceInputActivity>()
-                : composite.Activities.SelectMany(Inputs);
-            return activity is WebServiceInputActivity ? inputs.Prepend((WebServiceInputActivity)activity) : inputs;
         }
     }
 
