@@ -51,6 +51,14 @@ namespace Tests
         }
 
         [Fact]
+        public void KeysTypedWhereNoneIsAwaitedAreDropped()
+        {
+            string output = Atm("5", "B", "1234", "C", "7", "C", "E");
+            Assert.StartsWith("ATM reset.\nPIN: \nPIN: *\nPIN: **\nPIN: ***\nPIN: ****\nBalance: ", output);
+            Assert.Contains("Money: 0.00\nDeposit started.\nFailed: Activity canceled by user.\n", output);
+        }
+
+        [Fact]
         public void ForcedFailuresLeaveTheBalanceAsItWas()
         {
             string output = Atm("B", "1234", "C", "C", "50", "D!", "C", "B", "1234", "C", "D", "30", "D!", "C", "B", "1234", "C");

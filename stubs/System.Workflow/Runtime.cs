@@ -168,8 +168,10 @@ namespace System.Workflow.Runtime
     public sealed class WorkflowInstance
     {
         private readonly Queue<Action> _work = new Queue<Action>();
-        // Events in the order they arrived, each until an activity waits for it.
+        // Events in the order they arrived, each until the instance is not busy; then the ones that
+        // no activity waits for are refused.
         private readonly List<Tuple<Type, string, ExternalDataEventArgs>> _events = new List<Tuple<Type, string, ExternalDataEventArgs>>();
+        private readonly List<Tuple<Type, string, ExternalDataEventArgs>> _refused = new List<Tuple<Type, string, ExternalDataEventArgs>>();
         private readonly List<HandleExternalEventActivity> _listeners = new List<HandleExternalEventActivity>();
         private bool _draining;
         private bool _suspended;
@@ -215,7 +217,7 @@ namespace System.Workflow.Runtime
                 Action item;
                 lock (_work)
                 {
-                    item = _suspended || _closed ? null : _work.Count > 0 ? _work.Dequeue() : TakeEvent();
+                    item = _work.Count > 0 && !_suspended && !_closed ? _work.Dequeue() : TakeEvent();
                     _draining = item != null;
                     if (item == null)
                         break;
@@ -226,12 +228,23 @@ namespace System.Workflow.Runtime
                 WorkflowRuntime.OnIdled(this);
         }
 
-        /// <summary>Queues an event of a service; it waits until the instance is not busy and an activity waits for it.</summary>
+        /// <summary>
+        /// Queues an event of a service; once the instance is not busy, it goes to the activity that
+        /// waits for it. With none, it throws to the raiser and is not kept.
+        /// </summary>
         internal void Deliver(Type contract, string eventName, ExternalDataEventArgs e)
         {
+            Tuple<Type, string, ExternalDataEventArgs> item = Tuple.Create(contract, eventName, e);
             lock (_work)
-                _events.Add(Tuple.Create(contract, eventName, e));
+                _events.Add(item);
             Post(() => { });
+            lock (_work)
+            {
+                while (_events.Contains(item))
+                    Monitor.Wait(_work);
+                if (_refused.Remove(item))
+                    throw new InvalidOperationException(string.Format("No activity of the workflow instance '{0}' waits for the event '{1}'.", InstanceId, eventName));
+            }
         }
 
         internal void Listen(HandleExternalEventActivity activity)
@@ -246,15 +259,19 @@ namespace System.Workflow.Runtime
                 _listeners.Remove(activity);
         }
 
-        /// <summary>The oldest event that an activity waits for, handed to that activity.</summary>
+        /// <summary>The oldest event, handed to the activity that waits for it; those before it that none waits for are refused.</summary>
         private Action TakeEvent()
         {
-            foreach (Tuple<Type, string, ExternalDataEventArgs> e in _events)
+            while (_events.Count > 0)
             {
-                HandleExternalEventActivity listener = _listeners.FirstOrDefault(l => l.InterfaceType == e.Item1 && l.EventName == e.Item2);
-                if (listener != null)
+                Tuple<Type, string, ExternalDataEventArgs> e = _events[0];
+                _events.RemoveAt(0);
+                Monitor.PulseAll(_work);
+                HandleExternalEventActivity listener = _suspended || _closed ? null : _listeners.FirstOrDefault(l => l.InterfaceType == e.Item1 && l.EventName == e.Item2);
+                if (listener == null)
+                    _refused.Add(e);
+                else
                 {
-                    _events.Remove(e);
                     _listeners.Remove(listener);
                     return () => Invoke(listener, () =>
                     {
