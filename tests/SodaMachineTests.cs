@@ -21,5 +21,11 @@ namespace Tests
             string output = Programs.Run("SodaFlow.exe", "", 30, "1.00", "0.50", "cola");
             Assert.Contains("Total: 1.00\nReady to dispense, total: 1.50. Make a selection.\nWorkflow instance completed.\n", output);
         }
+
+        [Fact]
+        public void TheConsoleEndsWhenItsInputEndsBeforeASelection()
+        {
+            Assert.EndsWith("Total: 0.25\n", Programs.Run("SodaFlow.exe", "", 30, "0.25"));
+        }
     }
 }

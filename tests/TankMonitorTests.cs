@@ -23,5 +23,12 @@ namespace Tests
             Assert.Single(Regex.Matches(output, "Overfill release: level 90"));
             Assert.DoesNotContain("level 89", output);
         }
+
+        [Fact]
+        public void TheConsoleEndsWhenItsInputEndsBeforeStop()
+        {
+            string output = Programs.Run("MonitorFlow.exe", "10 90", 30, "5");
+            Assert.EndsWith("Underfill alert: level 5\n", output);
+        }
     }
 }

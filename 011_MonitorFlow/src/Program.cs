@@ -67,7 +67,6 @@ namespace MonitorFlow
 					}
 					WaitHandle.WaitAny(new WaitHandle[] { _idleHandle, _doneHandle });
 				}
-				_doneHandle.WaitOne();
 			}
 		}
 	}

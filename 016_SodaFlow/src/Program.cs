@@ -59,6 +59,7 @@ namespace SodaFlow
                     if (_ready)
                     {
                         controller.RaiseItemSelected(instance.InstanceId);
+                        _doneHandle.WaitOne();
                         break;
                     }
                     if (!decimal.TryParse(line.Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out coin) || coin <= 0)
@@ -69,7 +70,6 @@ namespace SodaFlow
                     controller.RaiseCoinInserted(instance.InstanceId, coin);
                     WaitHandle.WaitAny(new WaitHandle[] { _idleHandle, _doneHandle });
                 }
-                _doneHandle.WaitOne();
             }
         }
     }
