@@ -93,6 +93,7 @@ namespace System.Workflow.Activities
     /// <summary>Waits TimeoutDuration; the instance idles meanwhile.</summary>
     public class DelayActivity : Activity
     {
+        // Held so that the timer is not collected before it fires.
         private Timer _timer;
 
         public TimeSpan TimeoutDuration { get; set; }
@@ -106,12 +107,6 @@ namespace System.Workflow.Activities
                     Instance.Close(this);
             }), null, TimeoutDuration, Timeout.InfiniteTimeSpan);
             return ActivityExecutionStatus.Executing;
-        }
-
-        internal override void OnCanceled()
-        {
-            if (_timer != null)
-                _timer.Dispose();
         }
     }
 }

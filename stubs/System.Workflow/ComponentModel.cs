@@ -12,18 +12,16 @@ namespace System.Workflow.ComponentModel
 {
     public sealed class DependencyProperty
     {
-        private DependencyProperty(string name, Type propertyType)
+        private DependencyProperty(Type propertyType)
         {
-            Name = name;
             PropertyType = propertyType;
         }
 
-        public string Name { get; }
         public Type PropertyType { get; }
 
         public static DependencyProperty Register(string name, Type propertyType, Type ownerType)
         {
-            return new DependencyProperty(name, propertyType);
+            return new DependencyProperty(propertyType);
         }
 
         internal object DefaultValue
@@ -80,23 +78,18 @@ namespace System.Workflow.ComponentModel
         internal object GetRuntimeValue(Activity context)
         {
             object target = Target(context);
-            foreach (string part in Path.Split('.'))
-                target = Read(target, part);
-            return target;
+            PropertyInfo property = FindProperty(target.GetType(), Path);
+            return property != null ? property.GetValue(target) : FindField(target.GetType(), Path).GetValue(target);
         }
 
         internal void SetRuntimeValue(Activity context, object value)
         {
-            string[] parts = Path.Split('.');
             object target = Target(context);
-            for (int i = 0; i < parts.Length - 1; i++)
-                target = Read(target, parts[i]);
-            string last = parts[parts.Length - 1];
-            PropertyInfo property = FindProperty(target.GetType(), last);
+            PropertyInfo property = FindProperty(target.GetType(), Path);
             if (property != null)
                 property.SetValue(target, value);
             else
-                FindField(target.GetType(), last).SetValue(target, value);
+                FindField(target.GetType(), Path).SetValue(target, value);
         }
 
         private Activity Target(Activity context)
@@ -106,12 +99,6 @@ namespace System.Workflow.ComponentModel
             if (target == null)
                 throw new InvalidOperationException(string.Format("The bind names the activity '{0}', which the workflow does not hold.", Name));
             return target;
-        }
-
-        private static object Read(object target, string member)
-        {
-            PropertyInfo property = FindProperty(target.GetType(), member);
-            return property != null ? property.GetValue(target) : FindField(target.GetType(), member).GetValue(target);
         }
 
         /// <summary>The property of that name on the type or its bases, private ones included; null if none.</summary>
@@ -207,7 +194,6 @@ namespace System.Workflow.ComponentModel
         Executing,
         Canceling,
         Closed,
-        Compensating,
         Faulting
     }
 
@@ -351,7 +337,6 @@ namespace System.Workflow.ComponentModel
     public sealed class FaultHandlerActivity : CompositeActivity
     {
         public Type FaultType { get; set; }
-        public Exception Fault { get; internal set; }
     }
 
     public sealed class CancellationHandlerActivity : CompositeActivity
@@ -401,8 +386,6 @@ namespace System.Workflow.ComponentModel.Compiler
 {
     public enum ValidationOption
     {
-        None,
-        Optional,
         Required
     }
 

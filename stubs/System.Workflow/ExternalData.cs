@@ -151,10 +151,6 @@ namespace System.Workflow.Activities
         {
         }
 
-        protected virtual void OnMethodInvoked(EventArgs e)
-        {
-        }
-
         protected internal override ActivityExecutionStatus Execute(ActivityExecutionContext executionContext)
         {
             OnMethodInvoking(EventArgs.Empty);
@@ -166,7 +162,6 @@ namespace System.Workflow.Activities
                 .Select(p => ParameterBindings.Contains(p.Name) ? ParameterBindings[p.Name].Value : null)
                 .ToArray();
             method.Invoke(service, arguments);
-            OnMethodInvoked(EventArgs.Empty);
             return ActivityExecutionStatus.Closed;
         }
     }

@@ -25,14 +25,11 @@ namespace System.Workflow.Activities.Rules
 
     public enum RuleChainingBehavior
     {
-        None,
-        UpdateOnly,
         Full
     }
 
     public enum RuleReevaluationBehavior
     {
-        Never,
         Always
     }
 
@@ -69,14 +66,14 @@ namespace System.Workflow.Activities.Rules
     public abstract class RuleCondition
     {
         public string Name { get; set; }
-        public abstract bool Evaluate(RuleExecution execution);
+        internal abstract bool Evaluate(RuleExecution execution);
     }
 
     public class RuleExpressionCondition : RuleCondition
     {
         public CodeExpression Expression { get; set; }
 
-        public override bool Evaluate(RuleExecution execution)
+        internal override bool Evaluate(RuleExecution execution)
         {
             return (bool)execution.Evaluate(Expression);
         }
@@ -84,14 +81,14 @@ namespace System.Workflow.Activities.Rules
 
     public abstract class RuleAction
     {
-        public abstract void Execute(RuleExecution execution);
+        internal abstract void Execute(RuleExecution execution);
     }
 
     public class RuleStatementAction : RuleAction
     {
         public CodeStatement CodeDomStatement { get; set; }
 
-        public override void Execute(RuleExecution execution)
+        internal override void Execute(RuleExecution execution)
         {
             execution.Execute(CodeDomStatement);
         }
@@ -104,13 +101,12 @@ namespace System.Workflow.Activities.Rules
         public RuleReevaluationBehavior ReevaluationBehavior { get; set; } = RuleReevaluationBehavior.Always;
         public RuleCondition Condition { get; set; }
         public List<RuleAction> ThenActions { get; } = new List<RuleAction>();
-        public List<RuleAction> ElseActions { get; } = new List<RuleAction>();
     }
 
     /// <summary>
     /// Runs its rules by Priority, higher first. With chaining, a rule's actions that write a
     /// member (an assignment, or a called method's RuleWrite path) have the rules whose
-    /// conditions read it evaluated again, unless a rule that has run actions says Never.
+    /// conditions read it evaluated again.
     /// </summary>
     public class RuleSet
     {
@@ -118,29 +114,24 @@ namespace System.Workflow.Activities.Rules
         public RuleChainingBehavior ChainingBehavior { get; set; } = RuleChainingBehavior.Full;
         public List<Rule> Rules { get; } = new List<Rule>();
 
-        public void Execute(RuleExecution execution)
+        internal void Execute(RuleExecution execution)
         {
             List<Rule> rules = Rules.OrderByDescending(r => r.Priority).ToList();
             Dictionary<Rule, HashSet<string>> reads = rules.ToDictionary(r => r, r => RuleExecution.Reads(((RuleExpressionCondition)r.Condition).Expression));
             HashSet<Rule> pending = new HashSet<Rule>(rules);
-            HashSet<Rule> ranActions = new HashSet<Rule>();
             Rule rule;
             while ((rule = rules.FirstOrDefault(pending.Contains)) != null)
             {
                 pending.Remove(rule);
-                List<RuleAction> actions = rule.Condition.Evaluate(execution) ? rule.ThenActions : rule.ElseActions;
-                if (actions.Count > 0)
-                    ranActions.Add(rule);
+                if (!rule.Condition.Evaluate(execution))
+                    continue;
                 HashSet<string> written = new HashSet<string>();
-                foreach (RuleAction action in actions)
+                foreach (RuleAction action in rule.ThenActions)
                 {
                     action.Execute(execution);
-                    if (ChainingBehavior != RuleChainingBehavior.None)
-                        written.UnionWith(execution.Writes(((RuleStatementAction)action).CodeDomStatement, ChainingBehavior == RuleChainingBehavior.Full));
+                    written.UnionWith(execution.Writes(((RuleStatementAction)action).CodeDomStatement));
                 }
-                foreach (Rule affected in rules.Where(r => reads[r].Overlaps(written)))
-                    if (!(affected.ReevaluationBehavior == RuleReevaluationBehavior.Never && ranActions.Contains(affected)))
-                        pending.Add(affected);
+                pending.UnionWith(rules.Where(r => reads[r].Overlaps(written)));
             }
         }
     }
@@ -166,7 +157,7 @@ namespace System.Workflow.Activities.Rules
     }
 
     /// <summary>Evaluates CodeDom expressions and statements against the workflow, private members included.</summary>
-    public class RuleExecution
+    internal class RuleExecution
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         private readonly object _this;
@@ -212,7 +203,7 @@ namespace System.Workflow.Activities.Rules
                 CodeMethodInvokeExpression invoke = (CodeMethodInvokeExpression)expression;
                 object target = Evaluate(invoke.Method.TargetObject);
                 object[] arguments = invoke.Parameters.Cast<CodeExpression>().Select(Evaluate).ToArray();
-                return Method(target as Type ?? target.GetType(), invoke.Method.MethodName, arguments.Length).Invoke(target is Type ? null : target, arguments);
+                return Method(target.GetType(), invoke.Method.MethodName, arguments.Length).Invoke(target, arguments);
             }
             if (expression is CodeBinaryOperatorExpression)
                 return Binary((CodeBinaryOperatorExpression)expression);
@@ -230,20 +221,10 @@ namespace System.Workflow.Activities.Rules
             if (assign == null)
                 throw new NotSupportedException("Rules can't run " + statement.GetType().Name);
             object value = Evaluate(assign.Right);
-            if (assign.Left is CodeFieldReferenceExpression)
-            {
-                CodeFieldReferenceExpression field = (CodeFieldReferenceExpression)assign.Left;
-                object target = Evaluate(field.TargetObject);
-                FieldInfo info = ActivityBind.FindField(target.GetType(), field.FieldName);
-                info.SetValue(target, Convert(value, info.FieldType));
-            }
-            else
-            {
-                CodePropertyReferenceExpression property = (CodePropertyReferenceExpression)assign.Left;
-                object target = Evaluate(property.TargetObject);
-                PropertyInfo info = Property(target.GetType(), property.PropertyName);
-                info.SetValue(target, Convert(value, info.PropertyType));
-            }
+            CodeFieldReferenceExpression field = (CodeFieldReferenceExpression)assign.Left;
+            object target = Evaluate(field.TargetObject);
+            FieldInfo info = ActivityBind.FindField(target.GetType(), field.FieldName);
+            info.SetValue(target, Convert(value, info.FieldType));
         }
 
         /// <summary>The members of "this" that the expression reads.</summary>
@@ -278,12 +259,12 @@ namespace System.Workflow.Activities.Rules
             }
         }
 
-        /// <summary>The members of "this" that the statement writes: assigned ones (with full chaining) and RuleWrite paths.</summary>
-        internal HashSet<string> Writes(CodeStatement statement, bool assignments)
+        /// <summary>The members of "this" that the statement writes: assigned ones and RuleWrite paths.</summary>
+        internal HashSet<string> Writes(CodeStatement statement)
         {
             HashSet<string> writes = new HashSet<string>();
             CodeAssignStatement assign = statement as CodeAssignStatement;
-            if (assign != null && assignments && ThisMember(assign.Left) != null)
+            if (assign != null && ThisMember(assign.Left) != null)
                 writes.Add(ThisMember(assign.Left));
             CodeExpressionStatement call = statement as CodeExpressionStatement;
             CodeMethodInvokeExpression invoke = call == null ? null : call.Expression as CodeMethodInvokeExpression;
@@ -291,7 +272,7 @@ namespace System.Workflow.Activities.Rules
             {
                 MethodInfo method = Method(_this.GetType(), invoke.Method.MethodName, invoke.Parameters.Count);
                 foreach (RuleWriteAttribute write in method.GetCustomAttributes<RuleWriteAttribute>())
-                    writes.Add(write.Path.StartsWith("this/") ? write.Path.Substring(5) : write.Path);
+                    writes.Add(write.Path);
             }
             return writes;
         }
@@ -310,36 +291,16 @@ namespace System.Workflow.Activities.Rules
         private object Binary(CodeBinaryOperatorExpression binary)
         {
             object left = Evaluate(binary.Left);
-            switch (binary.Operator)
-            {
-                case CodeBinaryOperatorType.BooleanAnd:
-                    return (bool)left && (bool)Evaluate(binary.Right);
-                case CodeBinaryOperatorType.BooleanOr:
-                    return (bool)left || (bool)Evaluate(binary.Right);
-            }
+            if (binary.Operator == CodeBinaryOperatorType.BooleanAnd)
+                return (bool)left && (bool)Evaluate(binary.Right);
             object right = Evaluate(binary.Right);
-            switch (binary.Operator)
-            {
-                case CodeBinaryOperatorType.ValueEquality:
-                case CodeBinaryOperatorType.IdentityEquality:
-                    return AreEqual(left, right);
-                case CodeBinaryOperatorType.IdentityInequality:
-                    return !AreEqual(left, right);
-            }
-            if (left is string || right is string)
-                return string.Concat(left, right);
+            if (binary.Operator == CodeBinaryOperatorType.ValueEquality)
+                return AreEqual(left, right);
             decimal l = System.Convert.ToDecimal(left), r = System.Convert.ToDecimal(right);
             switch (binary.Operator)
             {
-                case CodeBinaryOperatorType.Add: return l + r;
-                case CodeBinaryOperatorType.Subtract: return l - r;
-                case CodeBinaryOperatorType.Multiply: return l * r;
-                case CodeBinaryOperatorType.Divide: return l / r;
-                case CodeBinaryOperatorType.Modulus: return l % r;
                 case CodeBinaryOperatorType.LessThan: return l < r;
-                case CodeBinaryOperatorType.LessThanOrEqual: return l <= r;
                 case CodeBinaryOperatorType.GreaterThan: return l > r;
-                case CodeBinaryOperatorType.GreaterThanOrEqual: return l >= r;
             }
             throw new NotSupportedException("Rules can't evaluate the operator " + binary.Operator);
         }

@@ -17,7 +17,7 @@ namespace System.Workflow.Runtime
             WorkflowInstance = instance;
         }
 
-        public WorkflowInstance WorkflowInstance { get; }
+        internal WorkflowInstance WorkflowInstance { get; }
     }
 
     public class WorkflowCompletedEventArgs : WorkflowEventArgs
@@ -187,7 +187,7 @@ namespace System.Workflow.Runtime
         }
 
         public Guid InstanceId { get; }
-        public WorkflowRuntime WorkflowRuntime { get; }
+        internal WorkflowRuntime WorkflowRuntime { get; }
         internal Activity Root { get; }
 
         /// <summary>Set to run the work on the caller's thread, through Drain, instead of a thread of its own.</summary>
@@ -372,10 +372,7 @@ namespace System.Workflow.Runtime
                 .SelectMany(h => h.Activities.OfType<FaultHandlerActivity>())
                 .FirstOrDefault(h => h.FaultType != null && h.FaultType.IsInstanceOfType(fault));
             if (handler != null)
-            {
-                handler.Fault = fault;
                 Schedule(handler, closed => Close(parent));
-            }
             else
                 Compensate(parent, () => Fault(parent, fault));
         }

@@ -31,8 +31,8 @@ namespace System.Workflow.ComponentModel.Serialization
     /// attributes of the assemblies beside the program map it to, and
     /// "clr-namespace:NS;Assembly=A" to that namespace and assembly. Attributes set properties,
     /// x:Name sets Name, child elements are added to Activities, and Type.Property elements set
-    /// a property or fill a collection property. An element holding only text is that text
-    /// converted to the element's type.
+    /// a property or fill a list property. An element holding only text is that text converted
+    /// to the element's type.
     /// </summary>
     internal static class WorkflowMarkupSerializer
     {
@@ -85,18 +85,13 @@ namespace System.Workflow.ComponentModel.Serialization
                 foreach (object value in values)
                     ((IList)current).Add(value);
             }
-            else if (current != null && !property.CanWrite && current.GetType().GetMethod("Add") != null)
-            {
-                foreach (object value in values)
-                    current.GetType().GetMethod("Add").Invoke(current, new[] { value });
-            }
             else
-                property.SetValue(instance, values.Count == 0 ? Convert(element.Value, property.PropertyType) : values.Single());
+                property.SetValue(instance, values.Single());
         }
 
         private static PropertyInfo Property(object instance, string name)
         {
-            PropertyInfo property = instance.GetType().GetProperties().Where(p => p.Name == name).OrderBy(p => p.DeclaringType == instance.GetType() ? 0 : 1).FirstOrDefault();
+            PropertyInfo property = instance.GetType().GetProperty(name);
             if (property == null)
                 throw new InvalidOperationException(string.Format("'{0}' has no property '{1}'.", instance.GetType().FullName, name));
             return property;

@@ -92,8 +92,7 @@ namespace System.Workflow.Activities
             _current = Find(stateName) as StateActivity;
             if (_current == null)
                 throw new InvalidOperationException(string.Format("The state machine has no state '{0}'.", stateName));
-            // A state closes only once its own fault handler has run.
-            Instance.Schedule(_current, state => StepEnded());
+            Instance.Schedule(_current, null);
             StateInitializationActivity initialization = _current.Activities.OfType<StateInitializationActivity>().FirstOrDefault();
             if (initialization != null)
                 Instance.Schedule(initialization, closed => StepEnded());
@@ -111,8 +110,6 @@ namespace System.Workflow.Activities
         {
             if (NextStateName == null)
             {
-                if (_current.ExecutionStatus != ActivityExecutionStatus.Executing)
-                    Instance.Schedule(_current, state => StepEnded());
                 Listen();
                 return;
             }

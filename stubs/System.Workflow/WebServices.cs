@@ -23,8 +23,6 @@ namespace System.Workflow.Activities
 
         protected object[] Invoke(Type interfaceType, string methodName, bool isActivation, object[] parameters)
         {
-            if (!isActivation)
-                throw new NotSupportedException("Only activating calls start a workflow here.");
             WorkflowInstance instance = Runtime.CreateWorkflow(_workflowType);
             Exception terminated = null;
             EventHandler<WorkflowTerminatedEventArgs> onTerminated = (sender, e) =>
