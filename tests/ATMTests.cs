@@ -1,5 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
+using System.Threading;
+using System.Workflow.Runtime;
+using BankingFlow;
+using BankingService;
 using Xunit;
 
 namespace Tests
@@ -48,6 +56,83 @@ namespace Tests
                 + "Failed: Activity canceled by user.\nATM reset.", output);
             decimal[] balances = Balances(output);
             Assert.Equal(balances[0], balances[1]);
+        }
+
+        /// <summary>Runs SQL on the banking database as its owner, as README's set-up does.</summary>
+        static void Psql(string sql)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("psql", "-q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U banking -d banking")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+            };
+            info.EnvironmentVariables["PGPASSWORD"] = "banking";
+            using (Process psql = Process.Start(info))
+            {
+                psql.StandardInput.WriteLine(sql);
+                psql.StandardInput.Close();
+                psql.WaitForExit();
+                Assert.Equal(0, psql.ExitCode);
+            }
+        }
+
+        [Fact]
+        public void AWithdrawalThatCannotBeReturnedIsReported()
+        {
+            Psql("ALTER FUNCTION dbo.\"Deposit\"(integer, smallint, numeric) RENAME TO \"DepositGone\";");
+            try
+            {
+                string output = Atm("B", "1234", "C", "D", "1", "D!");
+                Assert.EndsWith("Money: 10.00\nFailed: Unable to withdraw funds.\nFailed: Unable to return withdrawn funds.\n", output);
+            }
+            finally
+            {
+                Psql("ALTER FUNCTION dbo.\"DepositGone\"(integer, smallint, numeric) RENAME TO \"Deposit\";");
+            }
+        }
+
+        /// <summary>Creates a data service twice for one instance ID, so the first is replaced and dropped.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static void ReplaceADataService(WorkflowRuntime runtime)
+        {
+            Guid instanceID = Guid.NewGuid();
+            WorkflowATMDataService.CreateDataService(instanceID, runtime);
+            WorkflowATMDataService.CreateDataService(instanceID, runtime);
+        }
+
+        /// <summary>
+        /// Two sessions in one runtime, in this process (the data services share static state, so
+        /// this is the only test that creates them here): each session's displays reach its own
+        /// data service, and a replaced data service, once finalized, leaves the others working.
+        /// </summary>
+        [Fact]
+        public void TwoSessionsInOneRuntimeKeepTheirOwnDataServices()
+        {
+            using (WorkflowRuntime runtime = new WorkflowRuntime())
+            {
+                runtime.StartRuntime();
+                List<string> pins = new List<string>();
+                WorkflowInstance[] instances = new WorkflowInstance[2];
+                WorkflowATMDataService[] services = new WorkflowATMDataService[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    instances[i] = runtime.CreateWorkflow(typeof(Workflow1), new Dictionary<string, object> { { "AccountNo", 1001 } });
+                    services[i] = WorkflowATMDataService.CreateDataService(instances[i].InstanceId, runtime);
+                    int session = i;
+                    services[i].PINUpdated += (sender, e) => { lock (pins) pins.Add(session + (e.InstanceId == instances[session].InstanceId ? " own " : " other ") + e.PIN); };
+                    instances[i].Start();
+                }
+                ATMDataConnector connector = (ATMDataConnector)runtime.GetService(typeof(ATMDataConnector));
+                connector.RaiseCommandPressed(instances[0].InstanceId, 'B', 0);
+                connector.RaiseKeypadPressed(instances[0].InstanceId, '1');
+                Assert.True(SpinWait.SpinUntil(() => { lock (pins) return pins.Count == 2; }, 10000));
+                Assert.Equal(new[] { "0 own ", "0 own *" }, pins);
+
+                ReplaceADataService(runtime);
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                Assert.Equal("*", services[0].ReadPIN());
+            }
         }
 
         [Fact]

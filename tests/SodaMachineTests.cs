@@ -1,3 +1,6 @@
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Tests
@@ -20,6 +23,31 @@ namespace Tests
         {
             string output = Programs.Run("SodaFlow.exe", "", 30, "1.00", "0.50", "cola");
             Assert.Contains("Total: 1.00\nReady to dispense, total: 1.50. Make a selection.\nWorkflow instance completed.\n", output);
+        }
+
+        /// <summary>
+        /// A reader that waited for the lock while another thread created the settings still
+        /// releases the lock.
+        /// </summary>
+        [Fact]
+        public void SettingsReadTogetherLeaveTheirLockFree()
+        {
+            object syncObject = typeof(SodaFlow.Settings).GetField("syncObject", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Thread reader = new Thread(() => { SodaFlow.Settings unused = SodaFlow.Settings.DefaultInstance; });
+            lock (syncObject)
+            {
+                reader.Start();
+                Assert.True(SpinWait.SpinUntil(() => (reader.ThreadState & ThreadState.WaitSleepJoin) != 0, 5000));
+                Assert.NotNull(SodaFlow.Settings.DefaultInstance);
+            }
+            Assert.True(reader.Join(5000));
+            Assert.True(Task.Run(() =>
+            {
+                bool taken = Monitor.TryEnter(syncObject, 2000);
+                if (taken)
+                    Monitor.Exit(syncObject);
+                return taken;
+            }).Result);
         }
 
         [Fact]

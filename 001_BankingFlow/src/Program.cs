@@ -61,17 +61,24 @@ namespace BankingFlow
                     for (int i = 0; i < line.Length; i++)
                     {
                         char key = char.ToUpperInvariant(line[i]);
-                        if (char.IsDigit(key) || key == '*' || key == '#')
-                            connector.RaiseKeypadPressed(instance.InstanceId, key);
-                        else if (key >= 'A' && key <= 'E')
+                        try
                         {
-                            bool forceError = i + 1 < line.Length && line[i + 1] == '!';
-                            if (forceError)
-                                i++;
-                            connector.RaiseCommandPressed(instance.InstanceId, key, (short)(forceError ? 1 : 0));
+                            if (char.IsDigit(key) || key == '*' || key == '#')
+                                connector.RaiseKeypadPressed(instance.InstanceId, key);
+                            else if (key >= 'A' && key <= 'E')
+                            {
+                                bool forceError = i + 1 < line.Length && line[i + 1] == '!';
+                                if (forceError)
+                                    i++;
+                                connector.RaiseCommandPressed(instance.InstanceId, key, (short)(forceError ? 1 : 0));
+                            }
+                            else
+                                continue;
                         }
-                        else
-                            continue;
+                        catch (InvalidOperationException)
+                        {
+                            // A key the workflow waits for nowhere is refused, and dropped here.
+                        }
                         WaitHandle.WaitAny(new WaitHandle[] { _idleHandle, _doneHandle });
                     }
                 }

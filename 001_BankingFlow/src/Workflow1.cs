@@ -563,8 +563,9 @@ private void CompensateWithdrawal(object sender, EventArgs e)
         }
         catch
         {
-            // Failures are swallowed after rollback, and ErrorValue is left as it was, so the
-            // workflow still goes on to report "Unable to withdraw funds."
+            // The failure is kept in ErrorValue, so the fault handler that follows the
+            // compensation reports that the funds were not returned.
+            ErrorValue = "Unable to return withdrawn funds.";
             if (trans != null) trans.Rollback();
         }
         finally

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Workflow.Activities;
 using System.Workflow.Runtime;
 
@@ -98,10 +99,8 @@ namespace BankingService
 					_workflowRuntime.AddService(_dataExchangeService);
 				}
 
-				// The lookup uses the runtime passed in, not the stored _workflowRuntime; when a
-				// later call passes a different runtime, the connector is searched there while a
-				// new one would be added to the first runtime's exchange service.
-				ATMDataConnector dataConnector = (ATMDataConnector)workflowRuntime.GetService(typeof(ATMDataConnector));
+				// The connector is looked up in the stored runtime, whose exchange service holds it.
+				ATMDataConnector dataConnector = (ATMDataConnector)_workflowRuntime.GetService(typeof(ATMDataConnector));
 				if (dataConnector == null)
 				{
 					_dataConnector = new ATMDataConnector();
@@ -113,10 +112,9 @@ namespace BankingService
 				}
 
 				WorkflowATMDataService service = new WorkflowATMDataService(instanceID);
-				// Only one data service is registered at a time: each call replaces the previous
-				// one, so connector events for earlier instances are raised through the most
-				// recent service. The constructor has already set this; the repeat keeps the
-				// factory's result registered.
+				// Each call registers its service for its instance ID, and as the most recent one.
+				// The constructor has already set this; the repeat keeps the factory's result
+				// registered.
 				ATMDataConnector.ATMDataService = service;
 				return service;
 			}
@@ -151,12 +149,13 @@ namespace BankingService
 		}
 
 		/// <summary>
-		/// The fields cleared here are static, so finalizing any one instance drops the shared
-		/// runtime, exchange service and connector for every other instance; the next Raise call
-		/// then builds a fresh runtime and reads through a null connector.
+		/// The fields cleared here are static and shared by every instance, so only the most
+		/// recently registered service clears them; a replaced service leaves them alone.
 		/// </summary>
 		~WorkflowATMDataService()
 		{
+			if (ATMDataConnector.ATMDataService != this)
+				return;
 			_workflowRuntime = null;
 			_dataExchangeService = null;
 			_dataConnector = null;
@@ -419,6 +418,11 @@ namespace BankingService
 		protected static WorkflowATMDataService _service = null;
 
 		/// <summary>
+		/// Data Service of each workflow instance, by instance ID
+		/// </summary>
+		protected static Dictionary<Guid, WorkflowATMDataService> _services = new Dictionary<Guid, WorkflowATMDataService>();
+
+		/// <summary>
 		/// PIN
 		/// </summary>
 		protected string _pinValue = String.Empty;
@@ -452,12 +456,28 @@ namespace BankingService
 				lock (_syncLock)
 				{
 					_service = (WorkflowATMDataService)value;
+					_services[value.InstanceID] = value;
 				}
 			}
 
 			// The getter takes no lock, so a read may race with a concurrent set; the lock only
 			// serialises writers.
 			get { return _service; }
+		}
+
+		/// <summary>
+		/// The data service of the workflow instance calling in, else the most recent one
+		/// </summary>
+		protected static WorkflowATMDataService Service
+		{
+			get
+			{
+				lock (_syncLock)
+				{
+					WorkflowATMDataService service;
+					return _services.TryGetValue(WorkflowEnvironment.WorkflowInstanceId, out service) ? service : _service;
+				}
+			}
 		}
 
 		#endregion //Properties
@@ -482,7 +502,7 @@ namespace BankingService
 			_pinValue = pinValue;
 
 			// Notify the data service
-			_service.RaiseUpdatePINDisplayEvent(pinValue);
+			Service.RaiseUpdatePINDisplayEvent(pinValue);
 		}
 
 		/// <summary>
@@ -503,7 +523,7 @@ namespace BankingService
 			_moneyValue = moneyValue;
 
 			// Notify the data service
-			_service.RaiseUpdateMoneyDisplayEvent(moneyValue);
+			Service.RaiseUpdateMoneyDisplayEvent(moneyValue);
 		}
 
 		/// <summary>
@@ -524,7 +544,7 @@ namespace BankingService
 			_balance = balance;
 
 			// Notify the data service
-			_service.RaiseUpdateBalanceEvent(balance);
+			Service.RaiseUpdateBalanceEvent(balance);
 		}
 
 		/// <summary>
@@ -532,7 +552,7 @@ namespace BankingService
 		/// </summary>
 		public void InitiateDeposit()
 		{
-			_service.RaiseInitiateDepositEvent();
+			Service.RaiseInitiateDepositEvent();
 		}
 
 		/// <summary>
@@ -540,7 +560,7 @@ namespace BankingService
 		/// </summary>
 		public void InitiateWithdrawal()
 		{
-			_service.RaiseInitiateWithdrawalEvent();
+			Service.RaiseInitiateWithdrawalEvent();
 		}
 
 		/// <summary>
@@ -561,7 +581,7 @@ namespace BankingService
 			_errorValue = error;
 
 			// Notify the data service
-			_service.RaiseFailedEvent(error);
+			Service.RaiseFailedEvent(error);
 		}
 
 		/// <summary>
@@ -571,7 +591,7 @@ namespace BankingService
 		{
 			// Succeeded keeps no state; the fixed success message is supplied by
 			// RaiseSucceededEvent.
-			_service.RaiseSucceededEvent();
+			Service.RaiseSucceededEvent();
 		}
 
 		/// <summary>
@@ -579,7 +599,7 @@ namespace BankingService
 		/// </summary>
 		public void Initialize()
 		{
-			_service.RaiseInitializeEvent();
+			Service.RaiseInitializeEvent();
 		}
 
 		/// <summary>
@@ -594,11 +614,9 @@ namespace BankingService
 		{
 			if (this.CommandPressed != null)
 			{
-				// The sender is null and any exception thrown by a subscriber, including the
-				// workflow queue delivery, is swallowed, so a press for an unknown or finished
-				// instance is silently lost.
-				try { CommandPressed(null, new CommandPressedEventArgs(instanceID, command, forceError)); }
-				catch { }
+				// The sender is null; an exception thrown by a subscriber, including the workflow
+				// queue delivery for an unknown or finished instance, reaches the caller.
+				CommandPressed(null, new CommandPressedEventArgs(instanceID, command, forceError));
 			}
 		}
 
@@ -614,10 +632,8 @@ namespace BankingService
 		{
 			if (this.KeypadPressed != null)
 			{
-				// As with commands, delivery failures are discarded and the front end is not told
-				// the key was dropped.
-				try { KeypadPressed(null, new KeypadPressedEventArgs(instanceID, key)); }
-				catch { }
+				// As with commands, delivery failures reach the front end.
+				KeypadPressed(null, new KeypadPressedEventArgs(instanceID, key));
 			}
 		}
 
@@ -635,8 +651,7 @@ namespace BankingService
 			{
 				// Cancel is not part of IATMController, so workflow activities bound to that
 				// interface cannot listen for it.
-				try { Cancel(null, new ExternalDataEventArgs(instanceID)); }
-				catch { }
+				Cancel(null, new ExternalDataEventArgs(instanceID));
 			}
 		}
 		#endregion // IATMController Implemetation

@@ -31,6 +31,7 @@ namespace DirectXmlWorkflow
             // workflow file.
             workflowReader.XmlResolver = null;
             WorkflowInstance instance = workflowRuntime.CreateWorkflow(workflowReader);
+            workflowReader.Close();
             instance.Start();
 
             // Wait for Workflow to complete

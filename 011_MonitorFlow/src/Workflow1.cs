@@ -147,7 +147,7 @@ namespace MonitorFlow
 			if (TankLevel <= TankMinimum)
 			{
 				e.Result = !_notificationIssued;
-				_notificationIssued = e.Result;
+				_notificationIssued = true;
 			}
 		}
 
@@ -158,7 +158,7 @@ namespace MonitorFlow
 			if (TankLevel >= TankMaximum)
 			{
 				e.Result = !_notificationIssued;
-				_notificationIssued = e.Result;
+				_notificationIssued = true;
 			}
 		}
 	}

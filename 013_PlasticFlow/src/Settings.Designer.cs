@@ -7,13 +7,13 @@ namespace PlasticFlow {
             get {
                 if ((defaultInstance == null)) {
                     System.Threading.Monitor.Enter(syncObject);
-                    if ((defaultInstance == null)) {
-                        try {
+                    try {
+                        if ((defaultInstance == null)) {
                             defaultInstance = new Settings();
                         }
-                        finally {
-                            System.Threading.Monitor.Exit(syncObject);
-                        }
+                    }
+                    finally {
+                        System.Threading.Monitor.Exit(syncObject);
                     }
                 }
                 return Settings.defaultInstance;

@@ -13,16 +13,16 @@ namespace SodaFlow
                 if (defaultInstance == null)
                 {
                     System.Threading.Monitor.Enter(Settings.syncObject);
-                    if (defaultInstance == null)
+                    try
                     {
-                        try
+                        if (defaultInstance == null)
                         {
                             defaultInstance = new Settings();
                         }
-                        finally
-                        {
-                            System.Threading.Monitor.Exit(Settings.syncObject);
-                        }
+                    }
+                    finally
+                    {
+                        System.Threading.Monitor.Exit(Settings.syncObject);
                     }
                 }
                 return defaultInstance;

@@ -47,6 +47,19 @@ namespace System.Workflow.Runtime
         public string Error { get; }
     }
 
+    /// <summary>The workflow instance whose work runs on the current thread.</summary>
+    public static class WorkflowEnvironment
+    {
+        [ThreadStatic]
+        internal static WorkflowInstance Current;
+
+        /// <summary>Guid.Empty on a thread that runs no workflow's work.</summary>
+        public static Guid WorkflowInstanceId
+        {
+            get { return Current != null ? Current.InstanceId : Guid.Empty; }
+        }
+    }
+
     public class WorkflowRuntime : IDisposable
     {
         private readonly List<object> _services = new List<object>();
@@ -222,6 +235,7 @@ namespace System.Workflow.Runtime
                     if (item == null)
                         break;
                 }
+                WorkflowEnvironment.Current = this;
                 item();
             }
             if (!_suspended && !_closed)
