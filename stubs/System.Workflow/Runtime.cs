@@ -225,6 +225,7 @@ namespace System.Workflow.Runtime
 
         internal void Drain()
         {
+            WorkflowEnvironment.Current = this;
             while (true)
             {
                 Action item;
@@ -235,7 +236,6 @@ namespace System.Workflow.Runtime
                     if (item == null)
                         break;
                 }
-                WorkflowEnvironment.Current = this;
                 item();
             }
             if (!_suspended && !_closed)
