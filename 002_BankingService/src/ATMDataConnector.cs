@@ -136,7 +136,7 @@ namespace BankingService
 					throw new Exception("Error configuring data service...service cannot be null.");
 				}
 
-				return service as WorkflowATMDataService;
+				return service;
 			}
 		}
 
@@ -216,7 +216,7 @@ namespace BankingService
 
 			if (ResetATM != null)
 			{
-				ResetATM((object)this, new ExternalDataEventArgs(this._instanceID));
+				ResetATM(this, new ExternalDataEventArgs(this._instanceID));
 			}
 		}
 
@@ -234,7 +234,7 @@ namespace BankingService
 
 			if (PINUpdated != null)
 			{
-				PINUpdated((object)this, new PINUpdateEventArgs(this._instanceID, pin));
+				PINUpdated(this, new PINUpdateEventArgs(this._instanceID, pin));
 			}
 		}
 
@@ -252,7 +252,7 @@ namespace BankingService
 
 			if (MoneyUpdated != null)
 			{
-				MoneyUpdated((object)this, new MoneyUpdatedEventArgs(this._instanceID, moneyValue));
+				MoneyUpdated(this, new MoneyUpdatedEventArgs(this._instanceID, moneyValue));
 			}
 		}
 
@@ -270,7 +270,7 @@ namespace BankingService
 
 			if (BalanceChanged != null)
 			{
-				BalanceChanged((object)this, new MoneyUpdatedEventArgs(this._instanceID, balance));
+				BalanceChanged(this, new MoneyUpdatedEventArgs(this._instanceID, balance));
 			}
 		}
 
@@ -288,7 +288,7 @@ namespace BankingService
 
 			if (StartDeposit != null)
 			{
-				StartDeposit((object)this, new ExternalDataEventArgs(this._instanceID));
+				StartDeposit(this, new ExternalDataEventArgs(this._instanceID));
 			}
 		}
 
@@ -306,7 +306,7 @@ namespace BankingService
 
 			if (StartWithdrawal != null)
 			{
-				StartWithdrawal((object)this, new ExternalDataEventArgs(this._instanceID));
+				StartWithdrawal(this, new ExternalDataEventArgs(this._instanceID));
 			}
 		}
 
@@ -324,7 +324,7 @@ namespace BankingService
 
 			if (TxFailed != null)
 			{
-				TxFailed((object)this, new TxEventArgs(this._instanceID, error));
+				TxFailed(this, new TxEventArgs(this._instanceID, error));
 			}
 		}
 
@@ -342,7 +342,7 @@ namespace BankingService
 
 			if (TxSucceeded != null)
 			{
-				TxSucceeded((object)this, new TxEventArgs(this._instanceID, "Transaction successful!"));
+				TxSucceeded(this, new TxEventArgs(this._instanceID, "Transaction successful!"));
 			}
 		}
 		#endregion // IATMController Implementation
@@ -455,7 +455,7 @@ namespace BankingService
 			{
 				lock (_syncLock)
 				{
-					_service = (WorkflowATMDataService)value;
+					_service = value;
 					_services[value.InstanceID] = value;
 				}
 			}
