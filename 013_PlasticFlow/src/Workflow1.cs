@@ -63,12 +63,12 @@ namespace PlasticFlow
 		{
 			// Checks the booked stock. The check is strict, so an order that uses exactly all the
 			// plasticizer fails. With a ratio of 27.4, anything up to 532 units passes.
-			return (_plasticizer - (decimal)OrderQuantity * _plasticizerRatio) > 0.0m;
+			return (_plasticizer - OrderQuantity * _plasticizerRatio) > 0.0m;
 		}
 		private bool CheckActualPlasticizer()
 		{
 			// Same check against the actual stock. Here anything up to 470 units passes.
-			return (_plasticizerActual - (decimal)OrderQuantity * _plasticizerRatio) > 0.0m;
+			return (_plasticizerActual - OrderQuantity * _plasticizerRatio) > 0.0m;
 		}
 		/// <summary>
 		/// RuleWrite tells the rule engine that this method changes _shipQty, so that rules reading
