@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 1: the console ATM on account 1001 (PIN 1234), through the SQL Server stand-in.</summary>
+    /// <summary>The console ATM on account 1001 (PIN 1234), through the SQL Server stand-in.</summary>
     public class ATMTests
     {
         static string Atm(params string[] keys)

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 6: the grabber fetches a file from the FTP server that the test command starts (.ci/ftp).</summary>
+    /// <summary>The grabber fetches a file from the FTP server that the test command starts (.ci/ftp).</summary>
     public class FtpGrabberTests
     {
         static readonly string Served = Environment.GetEnvironmentVariable("FTP_ROOT") ?? "/tmp/grabber-ftp";

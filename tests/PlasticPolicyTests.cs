@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 11: PlasticPolicy runs the rule set "Rule Set1" of 013's Workflow1.</summary>
+    /// <summary>PlasticPolicy runs the rule set "Rule Set1" of 013's Workflow1.</summary>
     public class PlasticPolicyTests
     {
         static string Order(string first, string second)

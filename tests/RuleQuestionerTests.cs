@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 4: RuleQuestioner's workflow branches on the declarative rule condition AnswerIsYes.</summary>
+    /// <summary>RuleQuestioner's workflow branches on the declarative rule condition AnswerIsYes.</summary>
     public class RuleQuestionerTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 13: the soda machine's state machine, run by its console.</summary>
+    /// <summary>The soda machine's state machine, run by its console.</summary>
     public class SodaMachineTests
     {
         [Fact]

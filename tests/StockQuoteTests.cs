@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 5: the stock quote workflow web service, through nginx and fastcgi-mono-server4 on 127.0.0.1:8007.</summary>
+    /// <summary>The stock quote workflow web service, through nginx and fastcgi-mono-server4 on 127.0.0.1:8007.</summary>
     public class StockQuoteTests
     {
         const string Service = "http://127.0.0.1:8007/Workflow1_WebService.asmx";

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 9: the tank monitor's conditioned activity group, run by its console.</summary>
+    /// <summary>The tank monitor's conditioned activity group, run by its console.</summary>
     public class TankMonitorTests
     {
         [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 3: DirectXmlWorkflow runs the workflow markup in its working folder.</summary>
+    /// <summary>DirectXmlWorkflow runs the workflow markup in its working folder.</summary>
     public class XmlWorkflowTests
     {
         [Fact]

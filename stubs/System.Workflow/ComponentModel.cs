@@ -1,5 +1,5 @@
 // Stand-in for the workflow engine of the .NET Framework's System.Workflow.* assemblies, which
-// Mono ships as empty shells. Written from its callers in this repository and shared/PLAN.md:
+// Mono ships as empty shells. Written from its callers in this repository:
 // only the types and members they use, doing the real work (activities run, binds resolve,
 // faults go to their handlers). This file: System.Workflow.ComponentModel.
 using System.Collections.Generic;

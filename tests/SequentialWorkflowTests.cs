@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 2, 7, 8, 10 and 12: the sequential workflows run by their own programs.</summary>
-    public class SequentialJobsTests
+    /// <summary>The sequential workflows of 003, 009, 010, 012 and 015, run by their own programs.</summary>
+    public class SequentialWorkflowTests
     {
         [Fact]
         public void ErrorFlowHandlesItsFaultThenSuspends()
